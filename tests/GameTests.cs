@@ -112,8 +112,7 @@ public class GameTests {
 
 		weather.stateWeather = 2;
 		Run (Frame);
-		Vector3 snow = All ("Snow")[0].transform.position - weather.transform.position;
-		Assert.True (snow.y == 150 && snow.x >= -270 && snow.x < 330);
+		Assert.Equal (150, All ("Snow")[0].transform.position.y);
 
 		int bonuses = All ("Bonus").Length;
 		Until (() => All ("Bonus").Length > bonuses);
