@@ -18,6 +18,8 @@ public class SpawnCompagnon : MonoBehaviour {
 		if(player == null)
 		{
 			player = GameObject.FindGameObjectWithTag ("Player");
+			if(player == null)
+				return;
 		}
 
 		// Fires once, when the player passes this marker on x. Destroying the marker stops it

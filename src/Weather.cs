@@ -19,6 +19,7 @@ public class Weather : MonoBehaviour
 	public GameObject[] bonus;
 
 	private Game g;
+	private bool fading;
 
 	// Use this for initialization
 	void Start ()
@@ -121,7 +122,7 @@ public class Weather : MonoBehaviour
 
 			
 		case 0: 
-				if(orage.isPlaying){
+				if(orage.isPlaying && !fading){
 				StartCoroutine(stopProgressivelySound(orage));
 			}
 			break;
@@ -142,7 +143,7 @@ public class Weather : MonoBehaviour
 			break;
 
 		case 2 : 
-				if(orage.isPlaying){
+				if(orage.isPlaying && !fading){
 					StartCoroutine(stopProgressivelySound(orage));
 				}
 				Vector3 v2 = transform.position+transform.up*150.0f+transform.right*30.0f;
@@ -173,12 +174,17 @@ public class Weather : MonoBehaviour
 	}
 
 	IEnumerator stopProgressivelySound(AudioSource a){
-		// Drops 0.01 every 0.1 seconds, so a full volume of 1 fades in about 10 seconds.
+		// Drops 0.01 every 0.1 seconds, so a full volume of 1 fades in about 10 seconds. The volume
+		// is set back once stopped, for the next storm.
+		fading = true;
+		float volume = a.volume;
 		while(a.volume>0){
 			a.volume-=0.01f;
 			yield return new WaitForSeconds(0.1f);
 		}
 		a.Stop();
+		a.volume = volume;
+		fading = false;
 	}
 
 }

@@ -105,10 +105,10 @@ public class GameTests {
 		Assert.True (bolt.ManualMode && !All ("Bolt").Contains (bolt.gameObject));
 
 		weather.stateWeather = 0;
-		Run (0.1f);
+		Run (9);
 		Assert.True (weather.orage.isPlaying && weather.orage.volume < 1);
-		Run (10);
-		Assert.False (weather.orage.isPlaying);
+		Run (2);
+		Assert.True (!weather.orage.isPlaying && weather.orage.volume == 1);
 
 		weather.stateWeather = 2;
 		Run (Frame);
@@ -225,6 +225,7 @@ public class GameTests {
 		windmill.GetComponent<rotation> ().clickOff ();
 		Run (1);
 		Assert.InRange (windmill.localEulerAngles.z, 58, 63);
+		windmill.GetComponent<rotation> ().clickOn ();
 		windmill.GetComponent<rotation> ().clickOn ();
 		Run (1);
 		windmill.gameObject.SetActive (false);
