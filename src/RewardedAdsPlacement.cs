@@ -17,8 +17,7 @@ public class RewardedAdsPlacement : MonoBehaviour {
             yield return null;
         }
 
-        ShowAdPlacementContent ad = null;
-        ad = Monetization.GetPlacementContent(placementId) as ShowAdPlacementContent;
+        ShowAdPlacementContent ad = Monetization.GetPlacementContent(placementId) as ShowAdPlacementContent;
 
         if (ad != null) {
             // Play is paused only when content exists, so AdFinished always resumes it.

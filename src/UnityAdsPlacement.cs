@@ -25,8 +25,7 @@ public class UnityAdsPlacement : MonoBehaviour
 			yield return new WaitForSeconds (0.25f);
 		}
 
-		ShowAdPlacementContent ad = null;
-		ad = Monetization.GetPlacementContent (placementId) as ShowAdPlacementContent;
+		ShowAdPlacementContent ad = Monetization.GetPlacementContent (placementId) as ShowAdPlacementContent;
 
 		if (ad != null) {
 			GetComponent<Game>().run=false;

@@ -50,7 +50,7 @@ public class Weather : MonoBehaviour
 		if(Random.Range(0,250)==0){
 			Vector3 v = transform.position+transform.right*300.0f;
 			v = new Vector3(v.x,v.y+Random.Range(-100,100),150.0f);
-			GameObject barrel = Instantiate(bonus[Random.Range(0,bonus.Length)],v, Quaternion.identity) as GameObject;
+			Instantiate(bonus[Random.Range(0,bonus.Length)],v, Quaternion.identity);
 		}
 
 		//meteor counter
@@ -79,7 +79,7 @@ public class Weather : MonoBehaviour
 		Vector3 v = transform.position + transform.up*100;
 		v.x+=Random.Range(-200,200);
 		v.z=150.0f;
-		GameObject meteor = Instantiate(meteorPrefab, v,  Quaternion.identity) as GameObject;
+		GameObject meteor = Instantiate(meteorPrefab, v,  Quaternion.identity);
 		float scale = Random.Range(1.5f,2.5f);
 		Vector3 scaleVect = meteor.transform.localScale;
 		meteor.transform.localScale= new Vector3(scaleVect.x*scale,scaleVect.y*scale,scaleVect.z*scale);
@@ -134,7 +134,7 @@ public class Weather : MonoBehaviour
 				Vector3 v = transform.position+transform.up*150.0f;
 				v.x+=Random.Range(-100,100);
 				v.z=150.0f;
-				GameObject thunder = Instantiate(thunderPrefab,v,Quaternion.identity) as GameObject;
+				GameObject thunder = Instantiate(thunderPrefab,v,Quaternion.identity);
 				int size = GameObject.FindGameObjectsWithTag("ThunderPoint").Length;
 				// Needs at least one object tagged ThunderPoint.
 				thunder.GetComponent<DigitalRuby.LightningBolt.LightningBoltScript> ().EndObject = GameObject.FindGameObjectsWithTag ("ThunderPoint") [Random.Range (0, size)];
@@ -149,7 +149,7 @@ public class Weather : MonoBehaviour
 				Vector3 v2 = transform.position+transform.up*150.0f+transform.right*30.0f;
 				v2.x+=Random.Range(-300,300);
 				v2.z=150.0f;
-				GameObject snow = Instantiate(particles[0],v2,Quaternion.identity) as GameObject;
+				Instantiate(particles[0],v2,Quaternion.identity);
 			break;
 
 		}
