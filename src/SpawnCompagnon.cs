@@ -27,8 +27,8 @@ public class SpawnCompagnon : MonoBehaviour {
 		if(player.transform.position.x > gameObject.transform.position.x)
 		{
 			Vector3 c = new Vector3(gameObject.transform.position.x,gameObject.transform.position.y,150.0f);
-			GameObject bouee = Instantiate(compagnonPrefab,c,Quaternion.identity);
-			bouee.transform.localEulerAngles = new Vector3(0,90,0);
+			GameObject compagnon = Instantiate(compagnonPrefab,c,Quaternion.identity);
+			compagnon.transform.localEulerAngles = new Vector3(0,90,0);
 			g.AddCompagnon();
 
 			Destroy(gameObject);

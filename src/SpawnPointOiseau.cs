@@ -17,8 +17,8 @@ public class SpawnPointOiseau : MonoBehaviour {
 			Vector3 v = transform.position+transform.right*300.0f;
 			// z is fixed at 150, the depth the other spawners use.
 			v = new Vector3(v.x,v.y+Random.Range(-100,100),150.0f);
-			GameObject barrel = Instantiate(prefab,v, Quaternion.identity);
-			barrel.transform.localEulerAngles = new Vector3(0,-90,0);
+			GameObject bird = Instantiate(prefab,v, Quaternion.identity);
+			bird.transform.localEulerAngles = new Vector3(0,-90,0);
 			counter=0.0f;
 		}
 	}
